@@ -152,10 +152,9 @@ public class TunnelGasRecordAppService : ReadOnlyAppService<TunnelGasRecord, Tun
             // (144 ten-minute steps plus the closing one at endTime).
             while (currentTime <= endTime)
             {
-                var data = listData.Where(x => x.RecordTime > currentTime);
-                // Each point holds the maximum of all of today's readings strictly after that
-                // step's start, not only those inside the step; a point with no later reading is
-                // 0.
+                var data = listData.Where(x => x.RecordTime > currentTime && x.RecordTime <= currentTime.Add(interval));
+                // Each point holds the maximum of the readings inside its own step: after the
+                // step's start, up to the next step's start; a step with no reading is 0.
                 double currentValue = data.Count() > 0 ? data.Max(x => x.Value) : 0;
                 rItem.Data.Add(new TunnelGasRecordReportItemDto
                 {

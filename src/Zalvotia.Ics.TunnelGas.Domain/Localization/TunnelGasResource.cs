@@ -1,0 +1,3 @@
+namespace Zalvotia.Ics.TunnelGas.Localization;
+
+public class TunnelGasResource;

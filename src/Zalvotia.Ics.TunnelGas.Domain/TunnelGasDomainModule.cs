@@ -1,0 +1,3 @@
+namespace Zalvotia.Ics.TunnelGas;
+
+public class TunnelGasDomainModule : AbpModule;

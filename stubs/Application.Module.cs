@@ -1,0 +1,4 @@
+// Stand-in for ABP's AbpDddApplicationModule (Volo.Abp.Ddd.Application).
+namespace Volo.Abp.Application;
+
+public class AbpDddApplicationModule : AbpModule;
