@@ -11,7 +11,7 @@ public class TunnelGasExampleModule : AbpModule
     public static readonly string[] AllPermissions =
     [
         .. new[] { "Area", "AreaNode", "NodeType" }.SelectMany(name => new[] { "", ".Create", ".Update", ".Delete" }.Select(action => $"TunnelGas.TunnelGas{name}{action}")),
-        "TunnelGas.TunnelGasRecord", "TunnelGas.TunnelGasAlarmRecord"
+        "TunnelGas.TunnelGasRecord", "TunnelGas.TunnelGasAlarmRecord", "TunnelGas.TunnelGasAlarmRecord.Close"
     ];
 
     /// <summary>Starts the application, telemetry off, and signs in a user with all permissions.</summary>

@@ -5,7 +5,7 @@ namespace Zalvotia.Ics.TunnelGas.Tests;
 public class ClientTests : TunnelGasTestBase
 {
     [Fact]
-    public async Task NodeTypesCrudAndListAllWithoutPermission()
+    public async Task NodeTypesCrudAndListAllBehindListPermission()
     {
         var types = Get<ITunnelGasNodeTypeAppService>();
         var ch4 = await types.CreateAsync(new() { Name = "CH4" });
@@ -15,8 +15,9 @@ public class ClientTests : TunnelGasTestBase
         Assert.Equal((2L, "CO"), (page.TotalCount, Assert.Single(page.Items).Name));
         await types.UpdateAsync(co.Id, new() { Name = "O2" });
         await types.DeleteAsync(ch4.Id);
-        TunnelGasExampleModule.SignIn();
         Assert.Equal("O2", Assert.Single((await types.GetAllListAsync()).Items).Name);
+        TunnelGasExampleModule.SignIn();
+        await Assert.ThrowsAsync<AbpAuthorizationException>(types.GetAllListAsync);
     }
 
     [Fact]
@@ -57,5 +58,6 @@ public class ClientTests : TunnelGasTestBase
         Assert.Empty((await areas.GetAllListAsync()).Items);
         TunnelGasExampleModule.SignIn("TunnelGas.TunnelGasAreaNode");
         await Assert.ThrowsAsync<AbpAuthorizationException>(areas.GetAllListAsync);
+        await Assert.ThrowsAsync<AbpAuthorizationException>(() => Get<ITunnelGasAlarmRecordAppService>().CloseAsync(default, new()));
     }
 }

@@ -40,10 +40,11 @@ namespace Zalvotia.Ics.TunnelGas.Clients
 
         /// <summary>
         /// Returns every row in a single call, with no paging or sorting, so the result grows with
-        /// the table. Unlike the inherited GetListAsync, no permission check is made here.
+        /// the table. It checks the list policy, as GetListAsync does.
         /// </summary>
         public async Task<ListResultDto<TunnelGasNodeTypeDto>> GetAllListAsync()
         {
+            await CheckGetListPolicyAsync();
             var customers = await _repository.GetListAsync();
             return new ListResultDto<TunnelGasNodeTypeDto>(
                 await MapToGetListOutputDtosAsync(customers));

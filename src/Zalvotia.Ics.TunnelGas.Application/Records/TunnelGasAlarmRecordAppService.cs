@@ -59,6 +59,7 @@ namespace Zalvotia.Ics.TunnelGas.Records
 
         public async virtual Task<TunnelGasAlarmRecordDto> CloseAsync(Guid id, CloseTunnelGasAlarmRecordDto input)
         {
+            await CheckPolicyAsync("TunnelGas.TunnelGasAlarmRecord.Close");
             var alarm= await _repository.GetAsync(id);
 
             alarm.IsClosed = input.IsClosed;
