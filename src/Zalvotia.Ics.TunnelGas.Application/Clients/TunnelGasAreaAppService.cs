@@ -39,7 +39,6 @@ public class TunnelGasAreaAppService : CrudAppService<
         await CheckGetListPolicyAsync();
 
         List<TunnelGasArea> entities = await _repository.GetListAsync();
-        // The cast assumes the base mapping returns a list type that implements IReadOnlyList.
-        return new ListResultDto<TunnelGasAreaDto>((IReadOnlyList<TunnelGasAreaDto>)await MapToGetListOutputDtosAsync(entities));
+        return new ListResultDto<TunnelGasAreaDto>(await MapToGetListOutputDtosAsync(entities));
     }
 }

@@ -47,7 +47,7 @@ public class TunnelGasAreaNodeAppService : CrudAppService<
 
         IQueryable<TunnelGasAreaNode> queryable = (await _repository.GetQueryableAsync()).Where(x => x.AreaId == areaId);
         var entities = await _repository.AsyncExecuter.ToListAsync(queryable);
-        return new ListResultDto<TunnelGasAreaNodeDto>((IReadOnlyList<TunnelGasAreaNodeDto>)await MapToGetListOutputDtosAsync(entities));
+        return new ListResultDto<TunnelGasAreaNodeDto>(await MapToGetListOutputDtosAsync(entities));
     }
 
     /// <summary>
