@@ -45,9 +45,9 @@ namespace Zalvotia.Ics.TunnelGas.Clients
         public async Task<ListResultDto<TunnelGasNodeTypeDto>> GetAllListAsync()
         {
             await CheckGetListPolicyAsync();
-            var customers = await _repository.GetListAsync();
+            var entities = await _repository.GetListAsync();
             return new ListResultDto<TunnelGasNodeTypeDto>(
-                await MapToGetListOutputDtosAsync(customers));
+                await MapToGetListOutputDtosAsync(entities));
         }
     }
 }

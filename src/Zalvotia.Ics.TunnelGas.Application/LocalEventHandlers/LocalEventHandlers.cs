@@ -50,15 +50,15 @@ public class TunnelGasAreaLocalEventHandler : ILocalEventHandler<EntityDeletedEv
     }
     public async Task HandleEventAsync(EntityDeletedEventData<TunnelGasArea> eventData)
     {
-        var areaId = eventData.Entity;
+        var area = eventData.Entity;
 
         // Only acts when the entity carries the deleted flag, so a delete that does not set
         // IsDeleted is never checked here.
-        if (areaId.IsDeleted)
+        if (area.IsDeleted)
         {
-            if (await _nodeRepository.AnyAsync(x => x.AreaId == areaId.Id))
+            if (await _nodeRepository.AnyAsync(x => x.AreaId == area.Id))
             {
-                throw new Volo.Abp.UserFriendlyException(L["TunnelGasAreaNodeNotEmpty", areaId.Name]);
+                throw new Volo.Abp.UserFriendlyException(L["TunnelGasAreaNodeNotEmpty", area.Name]);
             }
         }
 
@@ -80,20 +80,20 @@ public class TunnelGasAreaNodeLocalEventHandler : ILocalEventHandler<EntityChang
     }
     public async Task HandleEventAsync(EntityChangedEventData<TunnelGasAreaNode> eventData)
     {
-        var nodeArea = eventData.Entity;
+        var node = eventData.Entity;
         // Tenant filter is off so a device number taken in any tenant counts as taken.
         using (_dataFilter.Disable<IMultiTenant>())
         {
             // A device number belongs to one area only; reusing it in another area is refused.
-            if (await _repository.AnyAsync(x => x.DeviceNo == nodeArea.DeviceNo && x.AreaId != nodeArea.AreaId))
+            if (await _repository.AnyAsync(x => x.DeviceNo == node.DeviceNo && x.AreaId != node.AreaId))
             {
-                throw new Volo.Abp.UserFriendlyException($"设备号[{nodeArea.DeviceNo}] 已被占用！");
+                throw new Volo.Abp.UserFriendlyException($"设备号[{node.DeviceNo}] 已被占用！");
             }
             // Within its area a device number and node pair must be unique; the node's own row is
             // excluded so saving it unchanged passes.
-            if (await _repository.AnyAsync(x => x.DeviceNo == nodeArea.DeviceNo && x.AreaId == nodeArea.AreaId && x.Node == nodeArea.Node && x.Id != nodeArea.Id))
+            if (await _repository.AnyAsync(x => x.DeviceNo == node.DeviceNo && x.AreaId == node.AreaId && x.Node == node.Node && x.Id != node.Id))
             {
-                throw new Volo.Abp.UserFriendlyException($"设备号[{nodeArea.DeviceNo}]，节点[{nodeArea.Node}] 已被占用！");
+                throw new Volo.Abp.UserFriendlyException($"设备号[{node.DeviceNo}]，节点[{node.Node}] 已被占用！");
             }
         }
 
